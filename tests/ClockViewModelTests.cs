@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using StationsKlok.ViewModels;
@@ -38,6 +39,26 @@ namespace StationsKlok.Tests
 			clock.DateTime = new DateTime(2000, 1, 1, 14, 0, 0);
 			Assert.Equal(14, clock.Hours);
 			Assert.Equal(3, changes.Count);
+		}
+
+		[Fact]
+		public void SetsRacingEachOtherAndTheTicksLoseNoUpdate()
+		{
+			ClockViewModel clock = new ClockViewModel();
+			DateTime early = new DateTime(2000, 1, 1, 8, 0, 0), late = new DateTime(2000, 1, 1, 13, 0, 0);
+			ConcurrentBag<DateTime> shown = new ConcurrentBag<DateTime>();
+			clock.TimeChanged += (s, e) => shown.Add(e.NewDateTime);
+			void SetInTurn()
+			{
+				for (int i = 0; i < 500000; i++) clock.DateTime = i % 2 == 0 ? early : late;
+			}
+
+			Thread[] setters = { new Thread(SetInTurn), new Thread(SetInTurn) };
+			foreach (Thread setter in setters) setter.Start();
+			foreach (Thread setter in setters) setter.Join();
+
+			// Each time shown is one that was set, plus less than a second of ticks.
+			Assert.All(shown, t => Assert.True((t >= early && t < early.AddSeconds(1)) || (t >= late && t < late.AddSeconds(1)), t.ToString("O")));
 		}
 	}
 }

@@ -47,15 +47,17 @@ namespace StationsKlok.ViewModels
 			get { return _dateTime; }
 			set
 			{
-				TimeSpan delta = value - _dateTime;
-				// A set less than 10 s behind only records the target, and the timer stops
-				// advancing until the target catches up.
-				_forcedDateTime = value;
+				lock (lockObject) {
+					TimeSpan delta = value - _dateTime;
+					// A set less than 10 s behind only records the target, and the timer stops
+					// advancing until the target catches up.
+					_forcedDateTime = value;
 
-				// wordt er te ver in de toekomst gezet, laat de klok dan `hangen` totdat de tijd daar om is.
-				// Als dit niet gebeurde, zou dit de ticking zenuwachtig maken.
-				if (delta.TotalSeconds >= 0 || delta.TotalSeconds < -10) 
-					ProgressDateTime(delta);
+					// wordt er te ver in de toekomst gezet, laat de klok dan `hangen` totdat de tijd daar om is.
+					// Als dit niet gebeurde, zou dit de ticking zenuwachtig maken.
+					if (delta.TotalSeconds >= 0 || delta.TotalSeconds < -10) 
+						ProgressDateTime(delta);
+				}
 			}
 		}
 
@@ -154,11 +156,11 @@ namespace StationsKlok.ViewModels
 					timestampDelta = Math.Max(0, Math.Min(1e7, (e.SignalTime - lastTimeStamp).Ticks));
 				}
 				lastTimeStamp = e.SignalTime;
-			}
 			
-			// Advancing stops once the clock leads the last set time by a second.
-			if ((_dateTime - _forcedDateTime).TotalMilliseconds < 1000) 
-				ProgressDateTime(TimeSpan.FromTicks((long) (timestampDelta * _timeMultiplier)));
+				// Advancing stops once the clock leads the last set time by a second.
+				if ((_dateTime - _forcedDateTime).TotalMilliseconds < 1000) 
+					ProgressDateTime(TimeSpan.FromTicks((long) (timestampDelta * _timeMultiplier)));
+			}
 		}
 
 		public event PropertyChangedEventHandler PropertyChanged;
