@@ -152,8 +152,8 @@ namespace StationsKlok.ViewModels
 			double timestampDelta = 200000; // 20 ms
 			lock (lockObject) {
 				if (e.SignalTime > lastTimeStamp) {
-					// The gap is clamped to 0 to 1e7 ticks, which is one second.
-					timestampDelta = Math.Max(0, Math.Min(1e7, (e.SignalTime - lastTimeStamp).Ticks));
+					// The gap is clamped to 0 to one second.
+					timestampDelta = Math.Max(0, Math.Min(TimeSpan.TicksPerSecond, (e.SignalTime - lastTimeStamp).Ticks));
 				}
 				lastTimeStamp = e.SignalTime;
 			
